@@ -1,0 +1,19 @@
+// Stand-in for Unity's events (UnityEngine.Events): a list of listeners called in order.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public abstract class UnityEventBase { }
+
+    public class UnityEvent : UnityEventBase
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void Invoke()
+        {
+            foreach (var call in listeners.ToArray()) call();
+        }
+    }
+}

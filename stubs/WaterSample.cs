@@ -1,0 +1,2 @@
+// Stand-in for the water sample asset's namespace, which PlayerFight imports and never uses.
+namespace WaterSample { }
