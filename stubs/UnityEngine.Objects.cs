@@ -212,6 +212,7 @@ namespace UnityEngine
 
         public static void Frame(float frame = 0.02f)
         {
+            EndOfFrame();
             Time.deltaTime = frame * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (var b in Live()) if (!b.started) { b.started = true; Call(b, "Start", null, true); }
@@ -224,9 +225,15 @@ namespace UnityEngine
                 b.coroutines.RemoveAll(c => c.done);
             }
             foreach (var b in Live()) Call(b, "LateUpdate", null, false);
+            Input.keysDown.Clear(); Input.mouseButtonsDown.Clear();
+            EndOfFrame();
+        }
+
+        /// <summary>Destroys and scene loads take effect here; also before a frame, for calls the host made between frames.</summary>
+        static void EndOfFrame()
+        {
             foreach (var o in pendingDestroy.ToList()) DestroyNow(o);
             pendingDestroy.Clear();
-            Input.keysDown.Clear(); Input.mouseButtonsDown.Clear();
             if (pendingScene != null)
             {
                 foreach (var g in world.ToList().Where(g => g.transform.parent == null && !g.keptOnLoad)) DestroyNow(g);

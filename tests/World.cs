@@ -50,6 +50,8 @@ public abstract class World
         return gm;
     }
 
+    protected static UIController UI() => GameObject.Find("UIController").GetComponent<UIController>();
+
     /// <summary>The player as a level holds it: fight, health, animator, controller, hands.</summary>
     protected static PlayerFight Player()
     {

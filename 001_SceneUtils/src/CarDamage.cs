@@ -55,7 +55,7 @@ public class CarDamage : MonoBehaviour {
             ThisKilled.Invoke();
 
 
-            if (Gm.EnemyDefeated <= Gm.LevelEnemies)
+            if (Gm.LevelEnemies <= Gm.EnemyDefeated)
             {
                 AllKilled.Invoke();
             }

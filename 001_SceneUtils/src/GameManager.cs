@@ -194,16 +194,15 @@ public class GameManager : MonoBehaviour
 
 
     /// <summary>
-    /// The trigger fires before the increment, so it runs when the count already equals the total,
-    /// i.e. on the call after the last mission.
+    /// Counts first, so the trigger fires on the call that completes the last mission.
     /// </summary>
     public void MissionIncrement()
     {
+        MissionsCompleted = MissionsCompleted + 1;
         if (MissionsCompleted == MissionsTotal)
         {
             Mission_Trigger.Invoke();
         }
-        MissionsCompleted = MissionsCompleted + 1;
 
 
 
@@ -242,10 +241,10 @@ public class GameManager : MonoBehaviour
         }
 
         // Unlocks the next level only when the played level is the newest one; with Level 3 and
-        // LevelsComplete 2 it becomes 3, and replaying older levels changes nothing.
-        if (PlayerPrefs.GetInt("Level") - 1 == PlayerPrefs.GetInt("LevelsComplete"))
+        // LevelsComplete 3 it becomes 4, and replaying older levels changes nothing.
+        if (PlayerPrefs.GetInt("Level") == PlayerPrefs.GetInt("LevelsComplete", 1))
         {
-            PlayerPrefs.SetInt("LevelsComplete", PlayerPrefs.GetInt("LevelsComplete") + 1);
+            PlayerPrefs.SetInt("LevelsComplete", PlayerPrefs.GetInt("LevelsComplete", 1) + 1);
         }
 
         // showAds limits interstitials to one per scene load; the ShowAds preference set to

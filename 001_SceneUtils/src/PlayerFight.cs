@@ -212,15 +212,13 @@ public class PlayerFight : MonoBehaviour {
             Enemies[0].GetComponent<EnemHealth>().EnemyDamage(0.5f);
         }
 
-        BulletfireShooting = true;
+        fireShooting = true;
     }
 
     public void Shooting()
     {
         if (fireShooting == true)
         {
-            // Once cleared, fireShooting is never set back to true in this class, so the shoot
-            // trigger fires at most once.
             fireShooting = false;
             gameObject.GetComponent<Animator>().SetTrigger("shoot");
 
@@ -397,7 +395,7 @@ public class PlayerFight : MonoBehaviour {
         } 
         if(other.gameObject.tag == "Death")
         {
-            gameObject.GetComponent<playerhealth>().Health.GetComponent<Slider>().value = 0;
+            gameObject.GetComponent<playerhealth>().hp = 0;
             gameObject.GetComponent<playerhealth>().StartCoroutine(gameObject.GetComponent<playerhealth>().Damage(0f));
         }
         if(other.gameObject.tag=="Human" && !Humans.Contains(other.gameObject)) {

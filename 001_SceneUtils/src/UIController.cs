@@ -295,6 +295,7 @@ public class UIController : MonoBehaviour
     IEnumerator UnlockE()
     {
         yield return new WaitForSeconds(1f);
+        this.LevelSelectionAnimate.GetComponent<LevelSelectionAnimate>().RewardComplete();
     }
     public void VideoUpdate()
     {
