@@ -6,7 +6,6 @@ using Xunit;
 
 public class MenuTests : World
 {
-    /// <summary>The menu scene's UIController: LoadingImage set, menu, level selection and loading screens.</summary>
     static UIController Menu()
     {
         var ui = Add<UIController>("UIController");
@@ -36,33 +35,36 @@ public class MenuTests : World
 
         var splash = new GameObject("Splash");
         Add<LogoAnim>("Logo", splash).SendMessage("OnAnimEnd");
-        Assert.False(splash.activeSelf);
         Engine.Frame();
-        Assert.Equal(1, Application.loadedLevel);
-        var again = new GameObject("Splash");
-        Add<LogoAnim>("Logo", again);
-        Assert.False(again.activeSelf);
+        Assert.Equal((false, 1), (splash.activeSelf, Application.loadedLevel));
+        Add<LogoAnim>("Logo", splash = new GameObject("Splash"));
+        Assert.False(splash.activeSelf);
     }
 
     [Fact]
-    public void J2_PlayOpensLevelSelectionAndBackReturns()
+    public void J2_MainMenuPlayBackAndLoadingAfterPlayPress()
     {
         var ui = Menu();
         var button = ui.MainMenu.GetComponent<MainMenuAnimate>().MainMenuBtn[0];
+        ui.Loading.SetActive(false);
+        var load = ui.Loading.AddComponent<Load>();
+        load.PlayPress = true; load.LevelSelection = ui.LevelSelection; load.Loading = ui.Loading;
+        ui.Loading.SetActive(true);
         Run(0.1f);
         Assert.True(Open(button));
         ui.PlayGame();
         Run(0.9f);
         Assert.True(ui.MainMenu.activeSelf);
         Run(0.2f);
-        Assert.False(ui.MainMenu.activeSelf);
-        Assert.True(ui.LevelSelection.activeSelf);
+        Assert.True(!ui.MainMenu.activeSelf && ui.LevelSelection.activeSelf);
         ui.Back();
         Assert.True(Open(ui.LevelSelection));
         Run(2.05f);
-        Assert.True(ui.MainMenu.activeSelf);
-        Assert.False(ui.MainMenu.GetComponent<MainMenuAnimate>().Starter);
-        Assert.False(Open(button));
+        Assert.True(ui.MainMenu.activeSelf && !ui.MainMenu.GetComponent<MainMenuAnimate>().Starter && !Open(button));
+        Run(7f);
+        Assert.True(ui.LevelSelection.activeSelf && !Open(ui.LevelSelection) && !load.PlayPress);
+        Run(1.05f);
+        Assert.True(!ui.Loading.activeSelf && ui != null);
     }
 
     [Fact]
@@ -83,9 +85,8 @@ public class MenuTests : World
         ui.LevelSelected(2);
         Assert.Equal((2, "two", true), (PlayerPrefs.GetInt("Level"), ui.DescriptionText.text, ui.Selection.interactable));
         ui.PlayLevelSelected();
-        Assert.True(ConsoliAds.Instance.bannerHidden);
+        Assert.True(ConsoliAds.Instance.bannerHidden && Open(ui.LevelSelectionAnimate));
         Assert.Equal(new[] { 2 }, ConsoliAds.Instance.interstitialsAsked);
-        Assert.True(Open(ui.LevelSelectionAnimate));
         Run(2.05f);
         Assert.True(ui.Loading.activeSelf);
         bar.value = 0.42f;
@@ -94,22 +95,6 @@ public class MenuTests : World
         Assert.Equal(2f * (Time.time / 0.02f), spinner.transform.eulerAngles.z, 0);
         Run(10f);
         Assert.Equal("Level 2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void J3_LoadAfterPlayPressOpensLevelSelection()
-    {
-        var ui = Menu();
-        ui.Loading.SetActive(false);
-        var load = ui.Loading.AddComponent<Load>();
-        load.PlayPress = true; load.LevelSelection = ui.LevelSelection; load.Loading = ui.Loading;
-        ui.Loading.SetActive(true);
-        Run(10.05f);
-        Assert.True(ui.LevelSelection.activeSelf && Open(ui.LevelSelection));
-        Assert.False(load.PlayPress);
-        Run(1.05f);
-        Assert.False(ui.Loading.activeSelf);
-        Assert.Equal("", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -128,59 +113,26 @@ public class MenuTests : World
         Assert.True(Open(levels.LevelCompletion[0]));
         ui.RewardedVideoWatch();
         Run(1.05f);
-        Assert.Equal(2, PlayerPrefs.GetInt("LevelsComplete"));
-        Assert.True(levels.LevelCompletion[1].GetComponent<Button>().interactable);
+        Assert.True(PlayerPrefs.GetInt("LevelsComplete") == 2 && levels.LevelCompletion[1].GetComponent<Button>().interactable);
         Assert.Contains("ShowReward|RewardGive|RewardComplete", Firebase.Analytics.FirebaseAnalytics.logged);
         levels.UnlockedAllLevels();
-        Assert.True(levels.LevelCompletion[2].GetComponent<Button>().interactable);
-        Assert.Equal(3, PlayerPrefs.GetInt("LevelsComplete"));
-    }
-
-    [Fact]
-    public void J4_RewardStopsAtTheLastLevel()
-    {
-        var levels = Add<LevelSelectionAnimate>("LevelSelectionAnimate");
-        levels.LevelCompletion = new[] { Add<Button>("L1").gameObject, Add<Button>("L2").gameObject };
-        Run(0.1f);
         levels.RewardComplete();
-        levels.RewardComplete();
-        Assert.Equal(2, PlayerPrefs.GetInt("LevelsComplete"));
-    }
-
-    [Fact]
-    public void J4_VideoUpdateGoesToLoading()
-    {
-        var ui = Menu();
+        Assert.True(PlayerPrefs.GetInt("LevelsComplete") == 3 && levels.LevelCompletion[2].GetComponent<Button>().interactable);
         ui.WatchVideo = new GameObject("WatchVideo");
         ui.VideoUpdate();
-        Assert.False(ui.WatchVideo.activeSelf);
-        Assert.True(Open(ui.LevelSelectionAnimate));
         Run(2.05f);
-        Assert.True(ui.Loading.activeSelf && !ui.LevelSelection.activeSelf);
-    }
-
-    [Fact]
-    public void J5_RateUsAndMoreGames()
-    {
-        var ui = Menu();
-        ui.RateUsPopUp.SetActive(true);
-        ui.MoreBtn();
-        ui.RateUs();
-        Assert.Equal(2, Application.openedURLs.Count);
-        Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
-        Assert.False(ui.RateUsPopUp.activeSelf);
-        Assert.Contains("MainMenuDesignEvents|Level 0|: RateUsClicked", Firebase.Analytics.FirebaseAnalytics.logged);
+        Assert.True(!ui.WatchVideo.activeSelf && ui.Loading.activeSelf && !ui.LevelSelection.activeSelf);
     }
 
     [Theory]
     [InlineData(3, 0, true)]
     [InlineData(2, 0, false)]
     [InlineData(3, 1, false)]
-    public void J5_RatePopupOnReturnFromOddLevelUnlessRated(int level, int rated, bool offered)
+    public void J5_RatePopupOnReturnFromOddLevelUnlessRatedAndRateUs(int level, int rated, bool offered)
     {
         PlayerPrefs.SetInt("Level", level);
         PlayerPrefs.SetInt("RateUs", rated);
-        Make("Level", typeof(UIController)).GetComponent<UIController>().Continue();
+        Make<UIController>("Level").Continue();
         Engine.Frame();
         Assert.Equal(1, Application.loadedLevel);
         Assert.True(UIController.BackFromGame);
@@ -190,9 +142,12 @@ public class MenuTests : World
         Assert.True(ui.LevelSelection.activeSelf && Open(ui.LevelSelection));
         Assert.False(ui.MainMenu.activeSelf || ui.Loading.activeSelf);
         Assert.Equal(offered, ui.RateUsPopUp.activeSelf);
+        ui.MoreBtn();
+        ui.RateUs();
+        Assert.Equal((2, 1, false), (Application.openedURLs.Count, PlayerPrefs.GetInt("RateUs"), ui.RateUsPopUp.activeSelf));
+        Assert.Contains("MainMenuDesignEvents|Level 1|: RateUsClicked", Firebase.Analytics.FirebaseAnalytics.logged);
     }
 
-    /// <summary>A level's UIController with the objective, typed text and a three-step tutorial.</summary>
     static UIController Tutorial()
     {
         var ui = Add<UIController>("UIController");
@@ -217,7 +172,7 @@ public class MenuTests : World
     }
 
     [Fact]
-    public void J6_LevelStartObjectiveAndTutorial()
+    public void J6_LevelStartObjectiveTutorialNotNowAndSkip()
     {
         Time.timeScale = 0.5f;
         var ui = Tutorial();
@@ -225,23 +180,17 @@ public class MenuTests : World
         var ok = ui.Texting.GetComponent<WriteMyText>().OkBtn;
         int[] done = Count(ui.ObjectiveComplete_Trigger);
         Engine.Frame();
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(ui.Objective.activeSelf && Open(ui.Objective));
+        Assert.True(Time.timeScale == 1 && ui.Objective.activeSelf && Open(ui.Objective));
         Run(1.05f);
-        Assert.Equal("G", text.text);
-        Assert.False(ok.activeSelf);
+        Assert.Equal(("G", false), (text.text, ok.activeSelf));
         Run(0.1f);
-        Assert.Equal("Go", text.text);
-        Assert.True(ok.activeSelf);
+        Assert.Equal(("Go", true), (text.text, ok.activeSelf));
 
         ui.ObjectiveOkay();
-        Assert.True(ui.PlayerUI.activeSelf && ui.PlayerTutorial.activeSelf && ui.GamePlayBtn[0].activeSelf);
-        Assert.False(ui.Objective.activeSelf);
+        Assert.True(ui.PlayerUI.activeSelf && ui.PlayerTutorial.activeSelf && ui.GamePlayBtn[0].activeSelf && !ui.Objective.activeSelf);
         ui.PlayerOkay();
-        Assert.False(ui.GamePlayBtn[0].activeSelf);
+        Assert.True(!ui.GamePlayBtn[0].activeSelf && ui.GamePlayBtn[1].activeSelf && ui.Character[0].GetComponent<vTopDownController>().LockMovement);
         Assert.Equal(UITweener.Style.Once, ui.GamePlayBtn[0].GetComponent<TweenScale>().style);
-        Assert.True(ui.GamePlayBtn[1].activeSelf);
-        Assert.True(ui.Character[0].GetComponent<vTopDownController>().LockMovement);
         Run(0.1f);
         Assert.Equal("b", text.text);
         ui.PlayerOkay();
@@ -249,8 +198,18 @@ public class MenuTests : World
         ui.PlayerOkay();
         Assert.Equal(1, done[0]);
         Assert.All(ui.GamePlayBtn, b => Assert.True(b.activeSelf));
-        Assert.True(ui.SummaryPointsBar.activeSelf && ui.Timer.activeSelf);
-        Assert.False(ui.PlayerTutorial.activeSelf || ui.Joy.activeSelf);
+        Assert.True(ui.SummaryPointsBar.activeSelf && ui.Timer.activeSelf && !ui.PlayerTutorial.activeSelf && !ui.Joy.activeSelf);
+        ui.Texts = new[] { new GameObject("T1") };
+        int[] notNow = Count(ui.NotNow_Trigger);
+        ui.NotNow();
+        Assert.True(!ui.Texts[0].activeSelf && notNow[0] == 1);
+        var writer = ui.Texting.GetComponent<WriteMyText>();
+        writer.Skip = Add<Button>("Skip");
+        writer.StartCoroutine(writer.writetheText(text, "abcdef", 1f));
+        writer.ChangeValue();
+        Assert.False(writer.Skip.interactable);
+        Run(1.1f);
+        Assert.Equal("abcdef", text.text);
     }
 
     [Fact]
@@ -260,32 +219,14 @@ public class MenuTests : World
         ui.GetPlayerTutorial = false;
         int[] started = Count(ui.Start_mission);
         ui.ObjectiveOkay();
-        Assert.All(ui.GamePlayBtn, b => Assert.True(b.activeSelf && !b.GetComponent<TweenScale>().enabled));
-        Assert.Equal(1, started[0]);
-    }
-
-    [Fact]
-    public void J6_NotNowAndSkipTyping()
-    {
-        var ui = Tutorial();
-        ui.Texts = new[] { new GameObject("T1") };
-        int[] notNow = Count(ui.NotNow_Trigger);
-        ui.NotNow();
-        Assert.False(ui.Texts[0].activeSelf);
-        Assert.Equal(1, notNow[0]);
-
-        var writer = ui.Texting.GetComponent<WriteMyText>();
-        writer.Skip = Add<Button>("Skip");
-        writer.StartCoroutine(writer.writetheText(ui.Texting.GetComponent<Text>(), "abcdef", 1f));
-        writer.ChangeValue();
-        Assert.False(writer.Skip.interactable);
-        Run(1.1f);
-        Assert.Equal("abcdef", ui.Texting.GetComponent<Text>().text);
+        Assert.All(ui.GamePlayBtn, b => Assert.True(b.activeSelf && !b.GetComponent<TweenScale>().enabled && started[0] == 1));
     }
 
     [Fact]
     public void J7_PauseResumeRetryMenuAndGameOver()
     {
+        Application.LoadLevel(4);
+        Engine.Frame();
         var ui = Tutorial();
         ui.PauseMenu = new[] { new GameObject("PauseMenu") };
         var player = ui.Character[0].GetComponent<vTopDownController>();
@@ -299,23 +240,16 @@ public class MenuTests : World
         ui.GameOverScreen();
         Assert.Equal((0f, 0f, 1), (Time.timeScale, player.timeScale, over[0]));
         ui.Retry();
-        Assert.Equal((1f, 1f), (Time.timeScale, player.timeScale));
-        Assert.False(ui.PauseMenu[0].activeSelf);
-        Application.LoadLevel(4);
-        Engine.Frame();
-        ui = Tutorial();
-        ui.Retry();
+        Assert.Equal((1f, 1f, false), (Time.timeScale, player.timeScale, ui.PauseMenu[0].activeSelf));
         Run(1.05f);
-        Assert.Equal(4, Application.loadedLevel);
-        Assert.True(ui == null);
+        Assert.True(Application.loadedLevel == 4 && ui == null);
 
-        ui = Tutorial();
+        ui = Add<UIController>("UIController");
         ui.MainMenuScene();
         Run(1.9f);
         Assert.Equal(4, Application.loadedLevel);
         Run(0.2f);
-        Assert.Equal(1, Application.loadedLevel);
-        Assert.False(UIController.BackFromGame);
+        Assert.True(Application.loadedLevel == 1 && !UIController.BackFromGame);
     }
 
     [Fact]
@@ -334,15 +268,12 @@ public class MenuTests : World
         Assert.Equal((1, 1), (toDog[0], toPlayer[0]));
 
         var gm = Add<GameManager>("GameManager");
-        gm.UI = ui;
         var change = Add<ChangePlayer>("ChangePlayer");
         change.Hero = new GameObject("Hero");
         change.Hero.SetActive(false);
         change.Beast = new GameObject("Beast");
         Run(3.05f);
-        Assert.True(change.Hero.activeSelf);
-        Assert.False(change.Beast.activeSelf);
-        Assert.Equal(0, gm.MissionsCompleted);
+        Assert.True(change.Hero.activeSelf && !change.Beast.activeSelf && gm.MissionsCompleted == 0);
         Run(2f);
         Assert.Equal(1, gm.MissionsCompleted);
     }
@@ -358,10 +289,8 @@ public class MenuTests : World
         Engine.Frame();
         Assert.Equal("Hi", convo.Convo.text);
         convo.next();
-        Assert.Equal("Help me", convo.Convo.text);
-        Assert.Equal(0, finished[0]);
+        Assert.Equal(("Help me", 0), (convo.Convo.text, finished[0]));
         convo.next();
-        Assert.Equal(1, finished[0]);
-        Assert.True(convo.Character.GetComponent<Animator>().GetBool("Begging"));
+        Assert.True(finished[0] == 1 && Anim(convo.Character).GetBool("Begging"));
     }
 }

@@ -66,6 +66,7 @@ public class LevelSelectionAnimate : MonoBehaviour
     public void UnlockedAllLevels()
     {
         // Storing the button count makes every level unlocked on later loads too.
+        LevelsUnlocked = LevelCompletion.Length;
         PlayerPrefs.SetInt("LevelsComplete", LevelCompletion.Length);
         for (int i = 0; i < LevelCompletion.Length; i++)
         {
