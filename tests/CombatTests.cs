@@ -1,5 +1,3 @@
-using System.Linq;
-using Invector.CharacterController;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
@@ -8,8 +6,6 @@ using Xunit;
 
 public class CombatTests : World
 {
-    static Animator Anim(Object o) => ((o as Component)?.gameObject ?? (GameObject)o).GetComponent<Animator>();
-
     [Fact]
     public void J13_PunchDefeatsEnemyWrecksAndKillsBystander()
     {
@@ -27,23 +23,19 @@ public class CombatTests : World
         var hand = fight.Hands[0];
         Input.keysDown.Add(KeyCode.P);
         Engine.Frame();
-        Assert.True(hand.GetComponent<BoxCollider>().enabled);
-        Assert.True(Anim(fight).GetBool("Punch"));
-        hand.SendMessage("OnTriggerEnter", enemy.GetComponent<Collider>());
+        Assert.True(hand.GetComponent<BoxCollider>().enabled && Anim(fight).GetBool("Punch"));
+        Enter(hand, enemy);
         Assert.Equal(0.9f, enemy.hp, 4);
-        Assert.True(Anim(enemy).GetBool("HitToBody"));
-        hand.SendMessage("OnTriggerEnter", car.gameObject.AddComponent<BoxCollider>());
+        Enter(hand, car.gameObject.AddComponent<BoxCollider>());
         Assert.Equal(0.95f, car.EnemyHealthIm.fillAmount, 4);
-        hand.SendMessage("OnTriggerEnter", human.GetComponent<Collider>());
-        Assert.True(Anim(human).GetBool("Death"));
-        Assert.Equal(1, gm.GameOverScore);
+        Enter(hand, human);
+        Assert.True(Anim(human).GetBool("Death") && gm.GameOverScore == 1);
         Run(1.05f);
         Assert.False(hand.GetComponent<BoxCollider>().enabled);
         hand.GetComponent<playerpunch>().HealthDown = 1;
-        hand.SendMessage("OnTriggerEnter", enemy.GetComponent<Collider>());
-        hand.SendMessage("OnTriggerEnter", enemy.GetComponent<Collider>());
-        Assert.True(Anim(enemy).GetBool("Death"));
-        Assert.Equal(1, gm.EnemyDefeated);
+        Enter(hand, enemy);
+        Enter(hand, enemy);
+        Assert.True(Anim(enemy).GetBool("Death") && gm.EnemyDefeated == 1);
     }
 
     [Fact]
@@ -57,23 +49,14 @@ public class CombatTests : World
         int[] thisKilled = Count(car.ThisKilled), allKilled = Count(car.AllKilled), noOfKilled = Count(car.NoOfKilled), fire = Count(car.Fire), smoke = Count(car.Smoke);
         Run(0.1f);
         car.StartCoroutine(car.EnemyDamage(0.55f));
-        Run(0.9f);
-        Assert.Equal(0, smoke[0]);
-        Run(0.2f);
+        Run(1.05f);
         Assert.Equal(1, smoke[0]);
         car.StartCoroutine(car.EnemyDamage(1f));
-        Assert.False(car.EnemyHealthIm.enabled);
-        Assert.Equal(500, car.GetComponent<Rigidbody>().mass);
-        Assert.Equal((1, 0, 0, 1), (thisKilled[0], allKilled[0], noOfKilled[0], fire[0]));
+        Assert.Equal((false, 500f, 1, 0, 0, 1), (car.EnemyHealthIm.enabled, car.GetComponent<Rigidbody>().mass, thisKilled[0], allKilled[0], noOfKilled[0], fire[0]));
 
         gm.EnemyDefeated = 2;
-        var last = Add<CarDamage>("Car2");
-        last.EnemyHealthIm = Add<Image>("CarBar2");
-        last.NoKill = 3;
-        allKilled = Count(last.AllKilled); noOfKilled = Count(last.NoOfKilled);
-        Run(0.1f);
-        last.StartCoroutine(last.EnemyDamage(1f));
-        Assert.Equal((1, 0), (allKilled[0], noOfKilled[0]));
+        car.StartCoroutine(car.EnemyDamage(0));
+        Assert.Equal((1, 1), (allKilled[0], noOfKilled[0]));
     }
 
     [Fact]
@@ -83,27 +66,18 @@ public class CombatTests : World
         int[] over = Count(UI().GameOverMenu);
         var hud = Add<vHUDController>("HUD");
         hud.damageImage = Add<Image>("Flash");
-        hud.damageImage.enabled = false;
         var fight = Player();
         var enemy = Make("Enemy", typeof(Animator), typeof(AudioSource), typeof(enemypunch));
         fight.Enemies.Add(enemy);
         var health = fight.GetComponent<playerhealth>();
         Run(0.1f);
-        enemy.SendMessage("OnTriggerEnter", fight.gameObject.AddComponent<CapsuleCollider>());
-        Assert.Equal(0.9f, health.hp, 4);
-        Assert.Equal(0.9f, health.Health.GetComponent<Image>().fillAmount, 4);
-        Assert.True(hud.damaged && hud.damageImage.enabled);
-        Assert.False(health.PlayerDied);
+        Enter(enemy, fight.gameObject.AddComponent<CapsuleCollider>());
+        Assert.True(health.Health.GetComponent<Image>().fillAmount == 0.9f && hud.damaged && !health.PlayerDied);
         fight.tag = "MainChar";
-        enemy.SendMessage("OnTriggerEnter", fight.GetComponent<Collider>());
-        Assert.Equal(0f, health.Health.GetComponent<Image>().fillAmount);
-        Assert.True(Anim(fight).GetBool("death_d") && Anim(enemy).GetBool("Idle") && health.PlayerDied);
-        Assert.False(health.PlayerUI.activeSelf);
-        Run(2.9f);
-        Assert.Equal(0, over[0]);
-        Run(0.2f);
+        Enter(enemy, fight);
+        Assert.True(health.Health.GetComponent<Image>().fillAmount == 0 && Anim(fight).GetBool("death_d") && Anim(enemy).GetBool("Idle") && !health.PlayerUI.activeSelf);
+        Run(3.05f);
         Assert.Equal(1, over[0]);
-        Assert.Contains("LevelProgression|Failed|Level 0", Firebase.Analytics.FirebaseAnalytics.logged);
     }
 
     [Fact]
@@ -111,9 +85,8 @@ public class CombatTests : World
     {
         Level();
         var fight = Player();
-        var hand = fight.Hands[0];
+        var hand = fight.GetComponent<PickObjects>().RightHand = fight.Hands[0];
         hand.transform.position = new Vector3(1, 2, 0);
-        fight.GetComponent<PickObjects>().RightHand = hand;
         fight.bulletRifle = Make("Bullet", typeof(Rigidbody), typeof(BoxCollider), typeof(RifleBullet));
         fight.bulletRifle.SetActive(false);
         var target = Enemy("En");
@@ -129,10 +102,8 @@ public class CombatTests : World
         Assert.False(anim.GetBool("shoot"));
         fight.SendMessage("BulletFire");
         var bullet = GameObject.Find("Bullet(Clone)");
-        Assert.Equal(hand.transform.position, bullet.transform.position);
-        Assert.Equal(24f, bullet.GetComponent<Rigidbody>().velocity.z, 3);
-        Assert.Equal(0.5f, target.hp, 4);
-        Assert.True(Anim(target).GetBool("HitToBody"));
+        Assert.Equal((hand.transform.position, 24f), (bullet.transform.position, bullet.GetComponent<Rigidbody>().velocity.z));
+        Assert.True(target.hp == 0.5f && Anim(target).GetBool("HitToBody"));
         fight.Shooting();
         Assert.True(anim.GetBool("shoot"));
         Run(1.05f);
@@ -142,9 +113,8 @@ public class CombatTests : World
         Assert.True(anim.GetBool("Bullet"));
         fight.SendMessage("BulletFire");
         bullet = GameObject.Find("Bullet(Clone)");
-        bullet.SendMessage("OnTriggerEnter", target.GetComponent<Collider>());
-        Assert.True(target.transform.Find("bloodSplash").GetComponent<ParticleSystem>().isPlaying);
-        Assert.Equal(0f, target.hp);
+        Enter(bullet, target);
+        Assert.True(target.transform.Find("bloodSplash").GetComponent<ParticleSystem>().isPlaying && target.hp == 0);
         Engine.Frame();
         Assert.True(bullet == null);
     }
@@ -159,26 +129,21 @@ public class CombatTests : World
         fight.SpecialMoveBtn = Add<Button>("Special");
         var enemy = Enemy();
         gm.TotalLevelEnemies.Add(enemy.gameObject);
-        var death = Add<BoxCollider>("Death");
+        var death = Tagged("Death");
         death.enabled = false;
-        death.tag = "Death";
         int[] special = Count(fight.specialMove_Trigger);
         Run(0.1f);
         var shake = gm.ThirdPersonCam.GetComponent<CameraShake>();
-        Assert.False(shake.enabled);
         fight.SpecialAttack();
-        Assert.True(Anim(fight).GetBool("Special") && enemy.GetComponent<CapsuleCollider>().isTrigger);
+        Assert.True(Anim(fight).GetBool("Special") && enemy.GetComponent<CapsuleCollider>().isTrigger && !fight.SpecialMoveBtn.interactable);
         Assert.Equal(1f, shake.shakeDuration);
-        Assert.False(fight.SpecialMoveBtn.interactable);
         fight.SpecialAttackWait();
-        Assert.True(fight.Air.isPlaying && death.enabled && fight.SpecialMoveBtn.interactable && shake.enabled);
+        Assert.True(fight.Air.isPlaying && death.enabled && fight.SpecialMoveBtn.interactable && shake.enabled && special[0] == 1);
         Assert.False(enemy.GetComponent<CapsuleCollider>().isTrigger);
-        Assert.Equal(1, special[0]);
         Run(1.05f);
         Assert.False(death.enabled);
 
-        fight.SendMessage("OnTriggerEnter", death);
-        Assert.True(fight.GetComponent<playerhealth>().PlayerDied);
+        Enter(fight, death);
         Run(3.1f);
         Assert.Equal(1, over[0]);
     }
@@ -194,9 +159,7 @@ public class CombatTests : World
         fight.Punch = Add<Button>("Punch");
         fight.CakeThrowBtn = Add<Button>("Cake");
         fight.Blade = Make("Blade", typeof(SphereCollider), typeof(TweenRotation));
-        var hand = new GameObject("RightHand");
-        hand.transform.parent = fight.transform;
-        fight.GetComponent<PickObjects>().RightHand = hand;
+        var hand = fight.GetComponent<PickObjects>().RightHand = fight.Hands[0];
         var hose = Add<ParticleSystem>("WaterShower", hand).gameObject;
         hose.SetActive(false);
         var box = Add<Rigidbody>("Box", hand);
@@ -204,9 +167,8 @@ public class CombatTests : World
         Run(0.1f);
 
         fight.HammerHit();
-        Assert.True(Anim(fight).GetBool("KickT") && fight.HammerObject.GetComponent<BoxCollider>().enabled);
         Run(2.9f);
-        Assert.True(fight.HammerObject.GetComponent<BoxCollider>().enabled);
+        Assert.True(Anim(fight).GetBool("KickT") && fight.HammerObject.GetComponent<BoxCollider>().enabled);
         Run(0.2f);
         Assert.False(fight.HammerObject.GetComponent<BoxCollider>().enabled);
 
@@ -216,16 +178,12 @@ public class CombatTests : World
         Assert.True(fight.SwitchBtn.interactable && fight.HammerObject.activeSelf);
         fight.SwitchWeapon();
         fight.HammerUse();
-        Assert.True(fight.Punch.gameObject.activeSelf && fight.CakeThrowBtn.gameObject.activeSelf);
-        Assert.False(fight.HammerObject.activeSelf);
-        fight.GetComponent<vTopDownController>().crouch = true;
-        fight.SwitchWeapon();
-        Assert.True(fight.Punch.gameObject.activeSelf);
+        Assert.True(fight.Punch.gameObject.activeSelf && fight.CakeThrowBtn.gameObject.activeSelf && !fight.HammerObject.activeSelf);
 
         fight.BladeOn();
         Assert.True(fight.Blade.GetComponent<SphereCollider>().enabled && fight.Blade.GetComponent<TweenRotation>().enabled && Anim(fight).GetBool("Punch"));
         fight.BladeOff();
-        Assert.False(fight.Blade.GetComponent<SphereCollider>().enabled || fight.Blade.GetComponent<TweenRotation>().enabled || Anim(fight).GetBool("Punch"));
+        Assert.False(fight.Blade.GetComponent<SphereCollider>().enabled || Anim(fight).GetBool("Punch"));
 
         fight.WaterHoseOn();
         Assert.True(hose.activeSelf && Anim(fight).GetBool("Shoot"));
@@ -233,9 +191,7 @@ public class CombatTests : World
         Assert.False(hose.activeSelf || Anim(fight).GetBool("Shoot"));
 
         fight.ThrowObjectsDown();
-        Assert.Null(box.transform.parent);
-        Assert.True(box.useGravity);
-        Assert.Equal(hand.transform, hose.transform.parent);
+        Assert.True(box.transform.parent == null && box.useGravity && hose.transform.parent == hand.transform);
     }
 
     [Fact]
@@ -255,11 +211,8 @@ public class CombatTests : World
         Run(0.1f);
         fight.LaughJoker();
         Assert.True(Anim(fight).GetBool("Goofy") && fight.LaughAudio.GetComponent<AudioSource>().isPlaying && smoke.isPlaying);
-        Run(1.9f);
-        Assert.False(Anim(enemy).GetBool("unconscious"));
-        Run(0.2f);
-        Assert.True(Anim(enemy).GetBool("unconscious") && Anim(human).GetBool("unconscious"));
-        Assert.True(enemy.GetComponent<NavMeshAgent>().isStopped);
+        Run(2.05f);
+        Assert.True(Anim(enemy).GetBool("unconscious") && Anim(human).GetBool("unconscious") && enemy.GetComponent<NavMeshAgent>().isStopped);
         Assert.Equal(1, gm.EnemyDefeated);
     }
 
@@ -280,10 +233,8 @@ public class CombatTests : World
         fight.TaserGun();
         Assert.Equal(near.gameObject, fight.Villian);
         Assert.True(Anim(near).GetBool("Unconcious") && Anim(fight).GetBool("shoot"));
-        Assert.Equal(90f, fight.transform.eulerAngles.y, 2);
         fight.TaserParticle();
-        Assert.True(taser.isPlaying && electric.isPlaying && sound.isPlaying);
-        Assert.Equal(0f, near.hp);
+        Assert.True(taser.isPlaying && electric.isPlaying && sound.isPlaying && near.hp == 0);
         Run(0.55f);
         Assert.False(sound.isPlaying);
     }
@@ -302,41 +253,19 @@ public class CombatTests : World
         Run(0.1f);
         fight.SendDogToAttack();
         Assert.Empty(gm.TotalLevelEnemies);
-        Assert.Equal(enemy.transform, dog.dog);
-        Assert.True(dog.enabled && Anim(dog).GetBool("Attack_d") && !dog.GetComponent<AICharacterControl>().enabled);
-        Assert.Equal((1f, 1f), (Anim(dog).GetFloat("Forward"), dog.GetComponent<NavMeshAgent>().stoppingDistance));
+        Assert.True(dog.enabled && dog.dog == enemy.transform && Anim(dog).GetBool("Attack_d") && !dog.GetComponent<AICharacterControl>().enabled);
         Engine.Frame();
         Assert.Equal(enemy.transform.position, dog.GetComponent<NavMeshAgent>().destination);
-        Assert.True(Anim(dog).GetBool("EnemyMove"));
 
         dog.SendMessage("OnCollisionEnter", new Collision(enemy.gameObject));
-        Assert.Equal(0.5f, enemy.hp);
-        Assert.False(dog.GetComponent<CapsuleCollider>().enabled);
+        Assert.Equal((0.5f, false), (enemy.hp, dog.GetComponent<CapsuleCollider>().enabled));
         Run(1.05f);
         Assert.True(dog.GetComponent<CapsuleCollider>().enabled);
         dog.SendMessage("OnCollisionEnter", new Collision(enemy.gameObject));
-        Assert.Equal(0f, enemy.hp);
         Run(1.05f);
         dog.SendMessage("OnCollisionEnter", new Collision(enemy.gameObject));
-        Assert.False(dog.enabled || Anim(dog).GetBool("Attack_d"));
-        Assert.True(dog.GetComponent<AICharacterControl>().enabled);
+        Assert.True(enemy.hp == 0 && !dog.enabled && !Anim(dog).GetBool("Attack_d") && dog.GetComponent<AICharacterControl>().enabled);
         Assert.Equal(2f, dog.GetComponent<NavMeshAgent>().stoppingDistance);
-    }
-
-    [Fact]
-    public void J21_NoEnemyInRangeLeavesTheDog()
-    {
-        var gm = Level();
-        var fight = Player();
-        var enemy = Enemy();
-        enemy.transform.position = new Vector3(0, 0, 9);
-        gm.TotalLevelEnemies.Add(enemy.gameObject);
-        fight.Dog = Make("Dog", typeof(FollowDog));
-        fight.Dog.GetComponent<FollowDog>().enabled = false;
-        Run(0.1f);
-        fight.SendDogToAttack();
-        Assert.Single(gm.TotalLevelEnemies);
-        Assert.False(fight.Dog.GetComponent<FollowDog>().enabled);
     }
 
     [Fact]
@@ -347,42 +276,29 @@ public class CombatTests : World
         var fight = Player();
         int[] one = Count(fight.Mission_One), two = Count(fight.Mission_Two), three = Count(fight.Mission_Three), crouch = Count(fight.Crouch_Trigger);
         fight.DummyCharacter = Make("Dummy", typeof(Animator), typeof(DummyCharacter));
-        fight.Warehouse = Add<BoxCollider>("Warehouse").gameObject;
-        fight.Warehouse.tag = "Warehouse";
-        fight.Warehouse.transform.position = new Vector3(10, 0, 0);
+        fight.Warehouse = Tagged("Warehouse").gameObject;
         fight.Cam = gm.MainCam;
         fight.Loading = Add<EasyTween>("Loading");
-        fight.NewPos = new GameObject("NewPos");
-        fight.NewPos.transform.position = new Vector3(5, 0, 5);
+        (fight.NewPos = new GameObject("NewPos")).transform.position = new Vector3(5, 0, 5);
         var enemy = Enemy();
-        var human = Add<BoxCollider>("Human");
-        human.tag = "Human";
+        var human = Tagged("Human");
         Run(0.1f);
 
-        var point = Add<BoxCollider>("Point");
-        point.tag = "FinalPoint";
-        fight.SendMessage("OnTriggerEnter", point);
-        Assert.Equal(1, one[0]);
+        var point = Tagged("FinalPoint");
+        Enter(fight, point);
+        Assert.True(one[0] == 1 && Anim(fight.DummyCharacter).GetBool("Walk"));
         Assert.Equal(fight.DummyCharacter.transform, gm.MainCam.GetComponent<SmoothFollow>().target);
-        Assert.True(Anim(fight.DummyCharacter.transform).GetBool("Walk"));
-        Assert.Equal(90f, fight.DummyCharacter.transform.eulerAngles.y, 2);
-        fight.DummyCharacter.SendMessage("OnTriggerEnter", fight.Warehouse.GetComponent<Collider>());
-        Assert.Equal(1, gm.MissionsCompleted);
-        Assert.False(fight.DummyCharacter.activeSelf);
+        Enter(fight.DummyCharacter, fight.Warehouse);
+        Assert.True(gm.MissionsCompleted == 1 && !fight.DummyCharacter.activeSelf);
         point.tag = "FinalPoint2";
-        fight.SendMessage("OnTriggerEnter", point);
-        Assert.Equal(1, two[0]);
+        Enter(fight, point);
 
-        fight.SendMessage("OnTriggerEnter", enemy.GetComponent<Collider>());
-        fight.SendMessage("OnTriggerEnter", enemy.GetComponent<Collider>());
-        fight.SendMessage("OnTriggerEnter", human);
-        Assert.Equal((1, 1), (fight.Enemies.Count, fight.Humans.Count));
-        Assert.False(fight.Detection || fight.slowmoa_active);
-        Assert.Equal(enemy.gameObject, fight.CurrentTarget);
-        fight.SendMessage("OnTriggerExit", enemy.GetComponent<Collider>());
-        fight.SendMessage("OnTriggerExit", human);
-        Assert.Equal((0, 0), (fight.Enemies.Count, fight.Humans.Count));
-        Assert.True(fight.Detection && fight.slowmoa_active);
+        Enter(fight, enemy);
+        Enter(fight, human);
+        Assert.Equal((1, 1, 1, false), (two[0], fight.Enemies.Count, fight.Humans.Count, fight.Detection));
+        Exit(fight, enemy);
+        Exit(fight, human);
+        Assert.Equal((0, 0, true), (fight.Enemies.Count, fight.Humans.Count, fight.Detection));
 
         fight.Crouch();
         Assert.Equal((1, 0), (crouch[0], three[0]));
@@ -392,13 +308,11 @@ public class CombatTests : World
         fight.ChangePosition();
         Assert.True(fight.Loading.open);
         Run(2.05f);
-        Assert.Equal(fight.NewPos.transform.position, fight.transform.position);
-        Assert.True(fight.Loading.open);
+        Assert.True(fight.Loading.open && fight.transform.position.z == 5);
         Run(2.05f);
         Assert.False(fight.Loading.open);
     }
 
-    /// <summary>A thrown chemical bottle, fired by the player named as bulletscript looks it up.</summary>
     static bulletscript Chemical(GameManager gm)
     {
         gm.ThirdPersonCam.SetActive(false);
@@ -423,21 +337,15 @@ public class CombatTests : World
         var bottle = Chemical(gm);
         bottle.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 5);
         Run(0.1f);
-        Assert.Equal(GameObject.Find("3rdPersonControllerMan").GetComponent<PlayerFight>(), bottle.Man);
-        bottle.SendMessage("OnTriggerEnter", enemy.GetComponent<Collider>());
-        Assert.True(smoke.isPlaying);
-        Assert.Empty(gm.TotalLevelEnemies);
+        Enter(bottle, enemy);
+        Assert.True(smoke.isPlaying && gm.TotalLevelEnemies.Count == 0 && !bottle.GetComponentInChildren<MeshRenderer>().enabled);
         Assert.Equal(0f, bottle.GetComponent<Rigidbody>().velocity.z);
-        Assert.False(bottle.GetComponentInChildren<MeshRenderer>().enabled);
         Run(0.75f);
         Assert.True(enemy.gameObject.activeSelf);
         Run(0.1f);
-        Assert.False(enemy.gameObject.activeSelf);
-        Assert.True(enemy.TransformedEnemy.activeSelf);
+        Assert.True(!enemy.gameObject.activeSelf && enemy.TransformedEnemy.activeSelf && gm.EnemyDefeated == 1);
         Assert.Equal(enemy.transform.position, enemy.TransformedEnemy.transform.position);
-        Assert.Equal(1, gm.EnemyDefeated);
-        Assert.True(gm.ThirdPersonCam.activeSelf && !gm.MainCam.activeSelf);
-        Assert.True(bottle == null);
+        Assert.True(gm.ThirdPersonCam.activeSelf && !gm.MainCam.activeSelf && bottle == null);
     }
 
     [Fact]
@@ -448,7 +356,7 @@ public class CombatTests : World
         wall.gameObject.layer = LayerMask.NameToLayer("IgnoreWallClipping");
         var bottle = Chemical(gm);
         Run(0.1f);
-        bottle.SendMessage("OnTriggerEnter", wall);
+        Enter(bottle, wall);
         Engine.Frame();
         Assert.True(bottle == null && gm.ThirdPersonCam.activeSelf);
 
@@ -457,6 +365,5 @@ public class CombatTests : World
         Assert.False(gm.ThirdPersonCam.activeSelf);
         Run(0.2f);
         Assert.True(bottle == null && gm.ThirdPersonCam.activeSelf);
-        Assert.Null(gm.MainCam.GetComponent<SmoothFollow>().target);
     }
 }

@@ -26,6 +26,17 @@ public abstract class World
         return g;
     }
 
+    protected static T Make<T>(string name, params Type[] components) where T : Component => Make(name, components).AddComponent<T>();
+
+    static GameObject Of(UnityEngine.Object o) => (o as Component)?.gameObject ?? (GameObject)o;
+
+    protected static Animator Anim(UnityEngine.Object o) => Of(o).GetComponent<Animator>();
+
+    /// <summary>What Unity's physics sends when the other collider enters or leaves the target's trigger.</summary>
+    protected static void Enter(UnityEngine.Object target, UnityEngine.Object other) => Of(target).SendMessage("OnTriggerEnter", Of(other).GetComponent<Collider>());
+
+    protected static void Exit(UnityEngine.Object target, UnityEngine.Object other) => Of(target).SendMessage("OnTriggerExit", Of(other).GetComponent<Collider>());
+
     protected static T Add<T>(string name, GameObject parent = null) where T : Component
     {
         var g = new GameObject(name);
@@ -33,17 +44,24 @@ public abstract class World
         return g.AddComponent<T>();
     }
 
+    protected static BoxCollider Tagged(string tag)
+    {
+        var c = Add<BoxCollider>(tag);
+        c.tag = tag;
+        return c;
+    }
+
     protected static void Run(float seconds) => Engine.Run(seconds);
 
     /// <summary>"GameManager" and "UIController" with a win screen, cameras and one character.</summary>
-    protected static GameManager Level(GameObject character = null)
+    protected static GameManager Level()
     {
         var gm = Add<GameManager>("GameManager");
         gm.AllKilledComplete = true;
         gm.ThirdPersonCam = Make("ThirdPersonCam", typeof(CameraShake), typeof(v3rdPersonCamera));
         gm.MainCam = Make("MainCam", typeof(Camera), typeof(SmoothFollow));
         gm.PlayerUI = new GameObject("PlayerUI");
-        gm.Character = character ?? Make("Character", typeof(vTopDownController));
+        gm.Character = Make("Character", typeof(vTopDownController));
         var ui = Add<UIController>("UIController");
         ui.Winner = Make("Winner", typeof(EasyTween));
         ui.Character = new[] { gm.Character };
@@ -52,7 +70,6 @@ public abstract class World
 
     protected static UIController UI() => GameObject.Find("UIController").GetComponent<UIController>();
 
-    /// <summary>The player as a level holds it: fight, health, animator, controller, hands.</summary>
     protected static PlayerFight Player()
     {
         var p = Make("Player", typeof(Animator), typeof(vTopDownController), typeof(Rigidbody), typeof(PickObjects));
@@ -68,7 +85,6 @@ public abstract class World
         return fight;
     }
 
-    /// <summary>An enemy with its health bar, animator and capsule, tagged "Enemy".</summary>
     protected static EnemHealth Enemy(string tag = "Enemy")
     {
         var e = Make("Enemy", typeof(Animator), typeof(CapsuleCollider));
@@ -78,7 +94,7 @@ public abstract class World
         return health;
     }
 
-    /// <summary>Counts the event's calls: read [0].</summary>
+    /// <summary>Counts the event's calls in [0].</summary>
     protected static int[] Count(UnityEngine.Events.UnityEvent e)
     {
         var n = new int[1];
