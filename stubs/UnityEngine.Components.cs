@@ -55,7 +55,7 @@ namespace UnityEngine
 
     public static class LayerMask
     {
-        static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "IgnoreWallClipping" };
+        static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null, "IgnoreWallClipping" };
         public static int NameToLayer(string layerName) => Array.IndexOf(layers, layerName);
     }
 
