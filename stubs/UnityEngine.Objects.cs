@@ -169,8 +169,7 @@ namespace UnityEngine
         internal void Step()
         {
             if (!routine.MoveNext()) { done = true; return; }
-            resumeAt = Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0f);
-            if (!(routine.Current is WaitForSeconds)) resumeAt += 1e-6f;
+            resumeAt = Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 1e-6f);
         }
     }
 
