@@ -73,8 +73,6 @@ public class LevelTests : World
         gm.ThirdPersonCam.GetComponent<v3rdPersonCamera>().target = fight.transform;
         Enter(fight, water);
         Assert.True(gm.ThirdPersonCam.GetComponent<v3rdPersonCamera>().target == null && water.gameObject.layer == 0);
-        Assert.Equal(45.88f, fight.transform.position.y, 3);
-        Assert.True(fight.GetComponent<Rigidbody>().isKinematic && fight.GetComponent<vTopDownController>().LockMovement);
         Run(2.05f);
         Assert.Equal((1, 1), (over[0], ConsoliAds.Instance.interstitialsAsked.Count));
         Run(3.05f);

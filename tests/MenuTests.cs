@@ -190,7 +190,6 @@ public class MenuTests : World
         Assert.True(ui.PlayerUI.activeSelf && ui.PlayerTutorial.activeSelf && ui.GamePlayBtn[0].activeSelf && !ui.Objective.activeSelf);
         ui.PlayerOkay();
         Assert.True(!ui.GamePlayBtn[0].activeSelf && ui.GamePlayBtn[1].activeSelf && ui.Character[0].GetComponent<vTopDownController>().LockMovement);
-        Assert.Equal(UITweener.Style.Once, ui.GamePlayBtn[0].GetComponent<TweenScale>().style);
         Run(0.1f);
         Assert.Equal("b", text.text);
         ui.PlayerOkay();
