@@ -206,9 +206,13 @@ public class LevelTests : World
         Engine.Frame();
         Assert.True(agent.isStopped);
 
-        var bomb = Tagged("Bomb");
-        Enter(police, bomb);
-        Assert.True(Anim(alis).GetBool("Death") && gm.EnemyDefeated == 1);
+        agent.Resume();
+        police.CaughtPlayer();
+        Enter(police, Tagged("Bomb"));
+        fight.transform.position = new Vector3(20, 0, 0);
+        Engine.Frame();
+        Assert.True(Anim(alis).GetBool("Death") && gm.EnemyDefeated == 1 && agent.isStopped);
+        Assert.NotEqual(fight.transform.position, agent.destination);
     }
 
     [Fact]

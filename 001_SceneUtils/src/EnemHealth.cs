@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Enemy health on a 0–1 bar; hp follows the bar, and the enemy dies once, when the bar reaches 0,
-/// counting as defeated.
+/// counting as defeated and stopping the officer (PoliceShooting) under it.
 /// </summary>
 public class EnemHealth : MonoBehaviour
 {
@@ -26,6 +26,7 @@ public class EnemHealth : MonoBehaviour
         {
             Dead = true;
             gameObject.GetComponent<Animator>().SetTrigger("Death");
+            foreach (PoliceShooting police in GetComponentsInChildren<PoliceShooting>()) police.NotDead = false;
             Gm.EnemyIncrement();
         }
     }
