@@ -6,6 +6,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 Engine.Reset();
+Engine.buildScenes.AddRange(new[] { "Splash", "Menu", "Level 1" });
+UnityEngine.SceneManagement.SceneManager.LoadScene("Level 1");
+Engine.Frame();
 PlayerPrefs.SetInt("Level", 1);
 
 var manager = new GameObject("GameManager").AddComponent<GameManager>();

@@ -42,7 +42,7 @@ namespace UnityEngine
     {
         public static readonly List<string> openedURLs = new List<string>();
         public static int loadedLevel => SceneManagement.SceneManager.GetActiveScene().buildIndex;
-        public static void LoadLevel(int index) { Engine.pendingScene = index; Engine.pendingSceneName = ""; }
+        public static void LoadLevel(int index) { Engine.pendingScene = index; Engine.pendingSceneName = Engine.buildScenes.ElementAtOrDefault(index) ?? ""; }
         public static void OpenURL(string url) => openedURLs.Add(url);
     }
 

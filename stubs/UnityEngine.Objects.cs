@@ -190,6 +190,8 @@ namespace UnityEngine
         internal static readonly List<Object> pendingDestroy = new List<Object>();
         internal static int? pendingScene;
         internal static string pendingSceneName;
+        /// <summary>Scene names in build order, as Unity's build settings list them; the host's part fills it.</summary>
+        public static readonly List<string> buildScenes = new List<string>();
         static float fixedTime;
 
         /// <summary>Starts a fresh world: no objects, time at 0 and scale 1, empty prefs and input.</summary>

@@ -12,6 +12,6 @@ namespace UnityEngine.SceneManagement
     {
         internal static Scene active;
         public static Scene GetActiveScene() => active;
-        public static void LoadScene(string sceneName) { Engine.pendingScene = -1; Engine.pendingSceneName = sceneName; }
+        public static void LoadScene(string sceneName) { Engine.pendingScene = Engine.buildScenes.IndexOf(sceneName); Engine.pendingSceneName = sceneName; }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Invector.CharacterController;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -94,7 +95,7 @@ public class MenuTests : World
         Assert.Equal("42", percent.Timer.text);
         Assert.Equal(2f * (Time.time / 0.02f), spinner.transform.eulerAngles.z, 0);
         Run(10f);
-        Assert.Equal("Level 2", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Level 2", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -224,7 +225,7 @@ public class MenuTests : World
     [Fact]
     public void J7_PauseResumeRetryMenuAndGameOver()
     {
-        Application.LoadLevel(4);
+        SceneManager.LoadScene("Level 2");
         Engine.Frame();
         var ui = Tutorial();
         ui.PauseMenu = new[] { new GameObject("PauseMenu") };
@@ -241,12 +242,12 @@ public class MenuTests : World
         ui.Retry();
         Assert.Equal((1f, 1f, false), (Time.timeScale, player.timeScale, ui.PauseMenu[0].activeSelf));
         Run(1.05f);
-        Assert.True(Application.loadedLevel == 4 && ui == null);
+        Assert.True(SceneManager.GetActiveScene().name == "Level 2" && ui == null);
 
         ui = Add<UIController>("UIController");
         ui.MainMenuScene();
         Run(1.9f);
-        Assert.Equal(4, Application.loadedLevel);
+        Assert.Equal(3, Application.loadedLevel);
         Run(0.2f);
         Assert.True(Application.loadedLevel == 1 && !UIController.BackFromGame);
     }

@@ -9,6 +9,8 @@ using Xunit;
 
 public abstract class World
 {
+    static World() => Engine.buildScenes.AddRange(new[] { "Splash", "Menu", "Level 1", "Level 2" });
+
     protected World()
     {
         Engine.Reset();
