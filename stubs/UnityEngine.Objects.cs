@@ -216,18 +216,25 @@ namespace UnityEngine
             EndOfFrame();
             Time.deltaTime = frame * Time.timeScale;
             Time.time += Time.deltaTime;
-            foreach (var b in Live()) if (!b.started) { b.started = true; Call(b, "Start", null, true); }
+            foreach (var b in Live()) if (!b.started) { b.started = true; Logged(() => Call(b, "Start", null, true)); }
             for (fixedTime += Time.deltaTime; fixedTime >= 0.02f - 1e-6f; fixedTime -= 0.02f)
-                foreach (var b in Live()) Call(b, "FixedUpdate", null, false);
-            foreach (var b in Live()) Call(b, "Update", null, false);
+                foreach (var b in Live()) Logged(() => Call(b, "FixedUpdate", null, false));
+            foreach (var b in Live()) Logged(() => Call(b, "Update", null, false));
             foreach (var b in world.ToList().Where(g => g.activeInHierarchy).SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>().ToList())
             {
-                foreach (var co in b.coroutines.ToList()) if (!b.IsGone && b.gameObject.activeInHierarchy) co.Tick();
+                foreach (var co in b.coroutines.ToList()) if (!b.IsGone && b.gameObject.activeInHierarchy) Logged(co.Tick);
                 b.coroutines.RemoveAll(c => c.done);
             }
-            foreach (var b in Live()) Call(b, "LateUpdate", null, false);
+            foreach (var b in Live()) Logged(() => Call(b, "LateUpdate", null, false));
             Input.keysDown.Clear(); Input.mouseButtonsDown.Clear();
             EndOfFrame();
+        }
+
+        /// <summary>As Unity does, an exception from a script's frame message or coroutine step is logged and the frame goes on.</summary>
+        static void Logged(Action message)
+        {
+            try { message(); }
+            catch (Exception e) { Debug.Log(e); }
         }
 
         /// <summary>Destroys and scene loads take effect here; also before a frame, for calls the host made between frames.</summary>

@@ -51,6 +51,7 @@ public class MenuTests : World
         var load = ui.Loading.AddComponent<Load>();
         load.PlayPress = true; load.LevelSelection = ui.LevelSelection; load.Loading = ui.Loading;
         ui.Loading.SetActive(true);
+        ui.LevelSelectionAnimate.AddComponent<LevelSelectionAnimate>(); // indexes past its 0 buttons: logged
         Run(0.1f);
         Assert.True(Open(button));
         ui.PlayGame();
