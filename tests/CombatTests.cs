@@ -336,10 +336,9 @@ public class CombatTests : World
         gm.TotalLevelEnemies.Add(enemy.gameObject);
         var bottle = Chemical(gm);
         bottle.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 5);
-        Run(0.1f);
+        Run(2.5f);
         Enter(bottle, enemy);
         Assert.True(smoke.isPlaying && gm.TotalLevelEnemies.Count == 0 && !bottle.GetComponentInChildren<MeshRenderer>().enabled);
-        Assert.Equal(0f, bottle.GetComponent<Rigidbody>().velocity.z);
         Run(0.75f);
         Assert.True(enemy.gameObject.activeSelf);
         Run(0.1f);

@@ -22,7 +22,8 @@ public class bulletscript : MonoBehaviour
             Beast = GameObject.Find("3rdPersonController").GetComponent<PlayerFight>();
         }
         Gm = GameObject.Find("GameManager").GetComponent<GameManager>();
-        // The bullet removes itself after 3 seconds if nothing destroyed it earlier.
+        // The bullet removes itself after 3 seconds if nothing destroyed it earlier and it hit no
+        // enemy; a hit leaves it to BloodSplash.
         StartCoroutine(BulletDestroy());
     }
 
@@ -37,7 +38,7 @@ public class bulletscript : MonoBehaviour
 
         yield return new WaitForSeconds(3);
 
-        if (gameObject.activeSelf)
+        if (gameObject.activeSelf && Enemy == null)
         {
             DestroyImmediate(gameObject);
             Gm.BananaCameraOff();
