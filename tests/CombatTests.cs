@@ -178,7 +178,9 @@ public class CombatTests : World
         Assert.True(fight.SwitchBtn.interactable && fight.HammerObject.activeSelf);
         fight.SwitchWeapon();
         fight.HammerUse();
-        Assert.True(fight.Punch.gameObject.activeSelf && fight.CakeThrowBtn.gameObject.activeSelf && !fight.HammerObject.activeSelf);
+        fight.GetComponent<Invector.vThirdPersonMotor>().crouch = true;
+        fight.SwitchWeapon();
+        Assert.True(fight.SwitchBtn.interactable && fight.Punch.gameObject.activeSelf && fight.CakeThrowBtn.gameObject.activeSelf && !fight.HammerObject.activeSelf);
 
         fight.BladeOn();
         Assert.True(fight.Blade.GetComponent<SphereCollider>().enabled && fight.Blade.GetComponent<TweenRotation>().enabled && Anim(fight).GetBool("Punch"));

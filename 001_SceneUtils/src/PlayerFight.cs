@@ -317,8 +317,7 @@ public class PlayerFight : MonoBehaviour {
     }
     public void SwitchWeapon() {
         SwitchBtn.interactable = false;
-        // While crouched, neither branch runs, yet the button stays disabled until HammerUse
-        // re-enables it.
+        // While crouched, neither branch runs and the button is enabled again.
         if (Weapon && this.gameObject.GetComponent<Invector.vThirdPersonMotor>().crouch != true)
         {
             gameObject.GetComponent<Animator>().SetTrigger("HammerOpen");
@@ -333,6 +332,10 @@ public class PlayerFight : MonoBehaviour {
             Punch.gameObject.SetActive(true);
             CakeThrowBtn.gameObject.SetActive(true);
             Weapon = true;
+        }
+        else
+        {
+            SwitchBtn.interactable = true;
         }
     }
     public void HammerUse()
