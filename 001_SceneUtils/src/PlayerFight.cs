@@ -197,12 +197,11 @@ public class PlayerFight : MonoBehaviour {
     }
     public void BulletFire()
     {
-        // Spawns at the right hand but is pushed along the player's forward, before the LookAt
+        // Spawns at the right hand and is pushed along the player's forward, after the LookAt
         // below turns the player.
         bult = Instantiate(bulletRifle, gameObject.GetComponent<PickObjects>().RightHand.transform.position, Quaternion.identity);
         bult.SetActive(true);
         Rigidbody bullet_rig = bult.GetComponent<Rigidbody>();
-        bullet_rig.AddForce(transform.forward * 1200);
         // Damage goes straight to the first enemy in range whatever the bullet hits; with no enemy
         // in range the bullet is only visual.
         if (Enemies.Count != 0)
@@ -211,6 +210,7 @@ public class PlayerFight : MonoBehaviour {
             Enemies[0].GetComponent<Animator>().SetTrigger("HitToBody");
             Enemies[0].GetComponent<EnemHealth>().EnemyDamage(0.5f);
         }
+        bullet_rig.AddForce(transform.forward * 1200);
 
         fireShooting = true;
     }
@@ -417,13 +417,15 @@ public class PlayerFight : MonoBehaviour {
     }
     private void OnTriggerExit(Collider other)
     {
-        // Flags are restored whenever any listed enemy leaves, even if other enemies are still in
-        // range.
+        // Flags are restored once the last listed enemy leaves.
         if (other.gameObject.tag == "Enemy" && Enemies.Contains(other.gameObject) )
         {
             Enemies.Remove(other.gameObject);
-            slowmoa_active = true;
-            Detection = true;
+            if (Enemies.Count == 0)
+            {
+                slowmoa_active = true;
+                Detection = true;
+            }
         }
         if (other.gameObject.tag == "Human" && Humans.Contains(other.gameObject))
         {

@@ -211,9 +211,9 @@ public class UIController : MonoBehaviour
     }
     IEnumerator SwitchBtnWait()
     {
+        SwitchBtn.interactable = false;
         // The swap waits 2 s so it happens behind the loading overlay.
         yield return new WaitForSeconds(2f);
-        SwitchBtn.interactable = false;
         if (ActivePlayer)
         {
             ActivePlayer = false;

@@ -48,7 +48,7 @@ public class bulletscript : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
 
-        if (other.gameObject.tag == "En")
+        if (other.gameObject.tag == "En" && Enemy == null)
         {
             if (Man != null)
             {
